@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
-using ZENLEREX.Client.Ar;
 using ZENLEREX.Win.Common;
 using ZENLEREX.Win.Frm;
 
